@@ -361,6 +361,9 @@ class BattleEvent
     {
         Program.BattleMP.StopMP();
         Battle.EndTurn = false;
+        // A loss ends the battle inside the enemy's turn; the next battle opens on the player's.
+        Battle.PlayerTurn = true;
+        PlayerFlashNumber = 2;
         Program.BattleScene = false;
         Program.BattleDrawing = true;
 

@@ -45,5 +45,7 @@ class ResultEvent
         MessageLog.mEscape = false;
         // This puts the menu cursor back at the first command, matching mAttack = true.
         MessageLog.mMark_Y = 393;
+        // The next result screen's curtain starts out again.
+        Result_Curtain.CurtainX = 0;
     }
 }
