@@ -361,9 +361,11 @@ class BattleEvent
     {
         Program.BattleMP.StopMP();
         Battle.EndTurn = false;
-        // A loss ends the battle inside the enemy's turn; the next battle opens on the player's.
+        // A loss ends the battle inside the enemy's turn, its lunge and the player's flash; the next
+        // battle opens on the player's turn with its enemies in place.
         Battle.PlayerTurn = true;
         PlayerFlashNumber = 2;
+        EnemyAttackAnime = false;
         Program.BattleScene = false;
         Program.BattleDrawing = true;
 

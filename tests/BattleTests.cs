@@ -194,7 +194,8 @@ public class BattleTests
     [Fact]
     public void TheNextBattleStartsFreshAfterALoss()
     {
-        Battle(1, 3);
+        Battle(1);
+        global::Battle.mPlayer.mHP = 20;
         Attack();
         Game.Tick(29 + 42 + 41);
         Assert.True(Result_Curtain.CurtainX > 0);
@@ -208,7 +209,7 @@ public class BattleTests
         Assert.True(global::Battle.PlayerTurn);
         Game.Tick(10);
         Assert.Equal(1, global::Battle.mPlayer.Image_S);
-        Assert.Equal(1, global::Battle.mEnemy.Length);
+        Assert.Equal(480, global::Battle.mEnemy[0].X);
         Game.Press(Game.Down);
         Game.Press(Game.Down);
         Game.Press(Game.Enter);
