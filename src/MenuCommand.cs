@@ -14,9 +14,9 @@ class MenuCommand : IDraw
     public int ComIdx = 0;
 
     private Font f14 = new Font("Yu Gothic UI", 14);
-    private SolidBrush sbWindow = new SolidBrush(Color.FromArgb(220, 20, 30, 80));
+    private static SolidBrush sbWindow = new SolidBrush(Color.FromArgb(220, 20, 30, 80));
+    private static Pen pWhite = new Pen(Color.White, 2);
     private SolidBrush sbWhite = new SolidBrush(Color.White);
-    private Pen pWhite = new Pen(Color.White, 2);
 
     public void draw(Graphics g)
     {
@@ -43,7 +43,8 @@ class MenuCommand : IDraw
         }
     }
 
-    private void Window(Graphics g, int x, int y, int width, int height)
+    // The window frame of the map menu and of the battle's command window.
+    public static void Window(Graphics g, int x, int y, int width, int height)
     {
         g.FillRectangle(sbWindow, x, y, width, height);
         g.DrawRectangle(pWhite, x, y, width, height);

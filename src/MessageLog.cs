@@ -23,13 +23,11 @@ class MessageLog : IDraw
     public int mSkillIdx = 0;
 
     private Font f18 = new Font("Yu Gothic UI", 18);
-    private SolidBrush sbWindow = new SolidBrush(Color.FromArgb(220, 20, 30, 80));
     private SolidBrush sbWhite = new SolidBrush(Color.White);
-    private Pen pWhite = new Pen(Color.White, 2);
 
     public void draw(Graphics g)
     {
-        Window(g, 20, 378, 200, 150);
+        MenuCommand.Window(g, 20, 378, 200, 150);
         for (int i = 0; i < Command.Length; i++)
         {
             g.DrawString(Command[i], f18, sbWhite, 70, 393 + Line * i);
@@ -38,7 +36,7 @@ class MessageLog : IDraw
 
         if (mSkillChoice)
         {
-            Window(g, 240, 378, 300, 150);
+            MenuCommand.Window(g, 240, 378, 300, 150);
             for (int i = 0; i < SkillList.SkillNumberList.Length; i++)
             {
                 g.DrawString(SkillList.SkillNumberList[i].Name, f18, sbWhite, 290, 393 + Line * i);
@@ -52,11 +50,5 @@ class MessageLog : IDraw
             Character enemy = Battle.mEnemy[KeyAction.EnemyArrayNumber];
             g.DrawString(mMark_EnemyChoice, f18, sbWhite, enemy.X - 35, enemy.Y + 45);
         }
-    }
-
-    private void Window(Graphics g, int x, int y, int width, int height)
-    {
-        g.FillRectangle(sbWindow, x, y, width, height);
-        g.DrawRectangle(pWhite, x, y, width, height);
     }
 }
