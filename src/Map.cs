@@ -185,7 +185,7 @@ class Map {
             }
 
             // Tiles 10 and 11 lead to the previous or next map; MapChenge sets Chenge, and that
-            // makes the following MapScroll call do nothing for this step.
+            // makes this step neither scroll nor walk, so the hero stays where MapChenge put him.
             if (MapResource.Map[MapIdx][mMY + MapImage.Map_y, mMX + MapImage.Map_x] == 10) {
                 MapEvent.MapChenge(-1);
             }
@@ -214,6 +214,9 @@ class Map {
             }
             else if (MapImage.Map_y < MapResource.Map_HEIGHT[MapIdx] - HEIGHT / TileSize && mMY >= HEIGHT / TileSize - 5) {
                 MapEvent.MapScroll(ref MapImage._Map_y, ref MapImage.Map_y, ref MapImage.Map_yF, 1);
+            }
+            else if (Chenge) {
+                Chenge = false;
             }
             else {
                 Chara_x = mMX;

@@ -77,6 +77,13 @@ public class MapTests
         Assert.Equal(1, Map.Chara_y);
         Assert.Equal(0, MapImage.Map_y);
         Assert.Equal(15, Map.Chara_x);
+
+        // From an exit on row 5 the field needs no scroll, and the hero still stands on its bottom row.
+        MapResource.Map[0][5, 15] = 11;
+        Game.Step(Game.Down, 4);
+        Assert.Equal(1, Map.MapIdx);
+        Assert.Equal(19, Map.Chara_y);
+        Assert.Equal(19 * 30, Map.CharaY);
     }
 
     [Fact]
