@@ -116,8 +116,9 @@ class Map {
 
             // Advances the two-frame step animation every 4 ticks at speed 3 and every 2 ticks at
             // speed 6, so the step pace follows the movement speed; this assumes CharaSpeed is
-            // only ever 3 or 6.
-            if (MapEvent.CharaWalkAnime_Idx == 4 / (MapEvent.CharaSpeed / 3)) {
+            // only ever 3 or 6. A count that is already past 2 when the speed doubles mid-step
+            // advances it at once.
+            if (MapEvent.CharaWalkAnime_Idx >= 4 / (MapEvent.CharaSpeed / 3)) {
                 MapEvent.CharaWalkAnime();
                 MapEvent.CharaWalkAnime_Idx = 0;
             }
