@@ -28,6 +28,7 @@ class MapImage : IDraw {
         for (int i = 0; i < Map_BM.Length; i++) {
             Map_BM[i] = Image.Clone(new Rectangle(TileSize * i, TileSize * bm_idx, TileSize, TileSize), Image.PixelFormat);
         }
+        Image.Dispose();
     }
     public void draw(Graphics g) {
         // The drawn offset only follows the logical offset once no scroll is in progress; while
@@ -95,6 +96,7 @@ class MapChara : IDraw {
                 k++;
             }
         }
+        Image.Dispose();
     }
 
     public void draw(Graphics g) {
