@@ -154,6 +154,7 @@ class Program : Form {
         {
             // Nothing is drawn while health is zero, so the last frame stays on screen during the
             // death countdown.
+            g.Dispose();
             return;
         }
 
@@ -181,6 +182,7 @@ class Program : Form {
         {
             mResult.Paint(g);
         }
+        g.Dispose();
 
         // Uniform scaling keeps the aspect ratio; a 1800x900 client gives a scale of 1.5 and a
         // 1350x900 image centred with 225 px bars on each side.

@@ -8,6 +8,7 @@ class Title
 
     private SolidBrush sbBack = new SolidBrush(Color.FromArgb(20, 30, 70));
     private SolidBrush sbWhite = new SolidBrush(Color.White);
+    private StringFormat center = new StringFormat { Alignment = StringAlignment.Center };
 
     //タイトル中のキー入力　Enterでマップへ
     public void KeyDown()
@@ -24,7 +25,6 @@ class Title
     public void Paint(Graphics g)
     {
         g.FillRectangle(sbBack, 0, 0, Program.WIDTH, Program.HEIGHT);
-        StringFormat center = new StringFormat { Alignment = StringAlignment.Center };
         g.DrawString("RPG", f[0], sbWhite, Program.WIDTH / 2, 180, center);
         g.DrawString("Press Enter", f[1], sbWhite, Program.WIDTH / 2, 400, center);
     }
