@@ -37,7 +37,7 @@ class Result
         {
             Program.BattleWinVoiceMP.PlayMP();
         }
-        else if (tickCount == 20 && Result_Word.Lose)
+        else if (tickCount == 20 && (Result_Word.Lose || Result_Word.Escape))
         {
             Program.BattleEscapeVoiceMP.PlayMP();
         }
