@@ -31,7 +31,7 @@ class Map {
     public static int WIDTH;
     public static int HEIGHT;
 
-    public static bool Chenge = false;
+    public static bool Change = false;
     public static bool Scroll = false;
     public static bool CharaWalk = false;
 
@@ -185,16 +185,16 @@ class Map {
                 }
             }
 
-            // Tiles 10 and 11 lead to the previous or next map; MapChenge sets Chenge, and that
-            // makes this step neither scroll nor walk, so the hero stays where MapChenge put him.
+            // Tiles 10 and 11 lead to the previous or next map; MapChange sets Change, and that
+            // makes this step neither scroll nor walk, so the hero stays where MapChange put him.
             if (MapResource.Map[MapIdx][mMY + MapImage.Map_y, mMX + MapImage.Map_x] == 10) {
-                MapEvent.MapChenge(-1);
+                MapEvent.MapChange(-1);
             }
             else if (MapResource.Map[MapIdx][mMY + MapImage.Map_y, mMX + MapImage.Map_x] == 11) {
-                MapEvent.MapChenge(1);
+                MapEvent.MapChange(1);
             }
             if (MapResource.ObjeMap[MapIdx][mMY + MapImage.Map_y, mMX + MapImage.Map_x] == 7) {
-                MapEvent.MaxHeel();
+                MapEvent.MaxHeal();
             }
             else if (MapResource.ObjeMap[MapIdx][mMY + MapImage.Map_y, mMX + MapImage.Map_x] == 8) {
                 MapEvent.Poison(20);
@@ -216,8 +216,8 @@ class Map {
             else if (MapImage.Map_y < MapResource.Map_HEIGHT[MapIdx] - HEIGHT / TileSize && mMY >= HEIGHT / TileSize - 5) {
                 MapEvent.MapScroll(ref MapImage._Map_y, ref MapImage.Map_y, ref MapImage.Map_yF, 1);
             }
-            else if (Chenge) {
-                Chenge = false;
+            else if (Change) {
+                Change = false;
             }
             else {
                 Chara_x = mMX;
@@ -296,8 +296,8 @@ class MapEvent {
     public static int CharaWalkImage_Idx = 1;
     public static int CharaSpeed = 3;
     public static int BattleStart_Count = 0;
-    public static void MaxHeel() {
-        Program.HeelMP.PlayMP();
+    public static void MaxHeal() {
+        Program.HealMP.PlayMP();
         Map.HP = Map.MHP;
         StatusBar.Update(Map.HP);
     }
@@ -307,12 +307,12 @@ class MapEvent {
         StatusBar.Update(Map.HP);
     }
 
-    public static void MapChenge(int _ChengeIdx) {
+    public static void MapChange(int _ChangeIdx) {
         Program.MapMP[Map.MapIdx].StopMP();
-        Map.MapIdx += _ChengeIdx;
-        Program.MapMP[Map.MapIdx].RoopPlayMP();
+        Map.MapIdx += _ChangeIdx;
+        Program.MapMP[Map.MapIdx].LoopPlayMP();
 
-        if (_ChengeIdx > 0) {
+        if (_ChangeIdx > 0) {
             // Moving forward places the hero on the bottom row of the new map with the view
             // scrolled to the bottom; moving back places him on row 1 at the top.
             Map.Chara_y = Map.HEIGHT / Map.TileSize - 1;
@@ -324,7 +324,7 @@ class MapEvent {
         }
         Map.CharaY = Map.Chara_y * Map.TileSize;
 
-        Map.Chenge = true;
+        Map.Change = true;
     }
 
     /// <summary>
@@ -332,8 +332,8 @@ class MapEvent {
     /// the opposite direction, so Scroll_Now slides it out to ±30 (one tile).
     /// </summary>
     public static void MapScroll(ref int _map_, ref int map_, ref int map_F, int Idx) {
-        if (Map.Chenge) {
-            Map.Chenge = false;
+        if (Map.Change) {
+            Map.Change = false;
         }
         else {
             map_ += Idx;
@@ -428,7 +428,7 @@ class MapEvent {
         Battle.mPlayer.mHP = Map.HP;
         Battle.mHPBar[0].BarHPupdate(Battle.mPlayer.mHP , Battle.mPlayer.mMP);
         Program.BattleStartVoiceMP.PlayMP();
-        Program.BattleMP.RoopPlayMP();
+        Program.BattleMP.LoopPlayMP();
 
         BattleStart_Count = 0;
         Map.MeetEnemy = false;

@@ -125,7 +125,7 @@ class StatusBar : IDraw {
     private static SolidBrush sbRed = new SolidBrush(Color.FromArgb(230, 255, 20, 5));
     private static SolidBrush sbHP;
 
-    private Bitmap Flame_BM;
+    private Bitmap Frame_BM;
     private static Point[] point;
 
     private static float HPBar_Division_X;
@@ -134,8 +134,8 @@ class StatusBar : IDraw {
     public StatusBar(int hp, int mhp) {
         HPBar_X = 238;
 
-        Bitmap Flame_BM = new Bitmap("Flame.png");
-        this.Flame_BM = Flame_BM;
+        Bitmap Frame_BM = new Bitmap("Flame.png");
+        this.Frame_BM = Frame_BM;
 
         MHP = mhp;
         HP = hp;
@@ -192,7 +192,7 @@ class StatusBar : IDraw {
         if (HPBar_X < 124) {
             g.FillRectangle(sbHP, (int)HPBar_X + 74 + x, 34, 1, 1); // Bar 
         }
-        g.DrawImage(Flame_BM, x, y); // Flame
+        g.DrawImage(Frame_BM, x, y); // Frame
         g.FillPolygon(sbHP, point, System.Drawing.Drawing2D.FillMode.Alternate);
 
         String vName = name;

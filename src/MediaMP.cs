@@ -32,7 +32,7 @@ class MediaMP
         Console.WriteLine("Playしたよ！");
     }
 
-    public void RoopPlayMP()
+    public void LoopPlayMP()
     {
         Console.WriteLine("RoopPlayMP ST");
         // Every call adds another MediaEnded handler, so a track started with this method more

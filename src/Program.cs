@@ -18,7 +18,7 @@ class Program : Form {
         tm.Start();
 
         //タイトルBGM再生
-        TitleMP.RoopPlayMP();
+        TitleMP.LoopPlayMP();
 
         Console.WriteLine(EnemyDamageMP._uri);
     }
@@ -289,7 +289,7 @@ class Program : Form {
     public static MediaMP EscapeMP = new MediaMP("music\\tousou-01.mp3", 0.1);
     public static MediaMP ExplosionMP = new MediaMP("music\\Explosion.mp3", 0.1);
 
-    public static MediaMP HeelMP = new MediaMP("music\\kaifuku.mp3", 0.1);
+    public static MediaMP HealMP = new MediaMP("music\\kaifuku.mp3", 0.1);
     public static MediaMP PoisonMP = new MediaMP("music\\poison.mp3", 0.1);
 
     public static MediaMP FootstepMP = new MediaMP("music\\Footstep.mp3", 0.1);

@@ -8,7 +8,7 @@ class ResultEvent
         // outcome goes to the title.
         if (Result_Word.Win || Result_Word.Escape)
         {
-            Program.MapMP[Map.MapIdx].RoopPlayMP();
+            Program.MapMP[Map.MapIdx].LoopPlayMP();
             Program.MapScene = true;
             Result_Word.Win = false;
             Result_Word.Escape = false;

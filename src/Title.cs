@@ -18,7 +18,7 @@ class Title
             Program.TitleScene = false;
             Program.MapScene = true;
             Program.TitleMP.StopMP();
-            Program.MapMP[Map.MapIdx].RoopPlayMP();
+            Program.MapMP[Map.MapIdx].LoopPlayMP();
         }
     }
 
