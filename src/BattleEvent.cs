@@ -12,7 +12,7 @@ class BattleEvent_Management
     public static int EnemyFlash_Count = 0;
     public static int PlayerAttack_MoveCount = 0;
     public static int PlayerFlash_Count = 0;
-    public static int END = 0;
+    public static int BattleEND_Count = 0;
 
     public static void BattleEvents()
     {
@@ -87,22 +87,22 @@ class BattleEvent_Management
         }
 
         //勝ったとき、逃げきれた時、負けたとき
-        if (BattleEvent.ReturnTitle)
+        if (BattleEvent.BattleOver)
         {
             // The result overlay appears on the first tick; the battle itself ends 40 ticks, or 2
             // s, later.
-            if(END == 0)
+            if(BattleEND_Count == 0)
             {
                 Program.ResultScene = true;
             }
-            if (END == 40)
+            if (BattleEND_Count == 40)
             {
                 BattleEvent.BattleEND();
-                END = 0;
+                BattleEND_Count = 0;
             }
             else
             {
-                END++;
+                BattleEND_Count++;
             }
         }
 
@@ -128,7 +128,7 @@ class BattleEvent
     public static bool EnemyFlashAnime = false;
 
     //勝ち負けの
-    public static bool ReturnTitle = false;
+    public static bool BattleOver = false;
 
     public static bool death = false;
 
@@ -369,6 +369,6 @@ class BattleEvent
         Program.BattleScene = false;
         Program.BattleDrawing = true;
 
-        ReturnTitle = false;
+        BattleOver = false;
     }
 }

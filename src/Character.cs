@@ -53,7 +53,7 @@ class Character : IDraw
             if (mHP == 0)
             {
                 Result_Word.Lose = true;
-                BattleEvent.ReturnTitle = true;
+                BattleEvent.BattleOver = true;
             }
         }
         else
@@ -63,7 +63,7 @@ class Character : IDraw
             if (Battle.mEnemy.All(e => e.mHP == 0))
             {
                 Result_Word.Win = true;
-                BattleEvent.ReturnTitle = true;
+                BattleEvent.BattleOver = true;
             }
         }
     }

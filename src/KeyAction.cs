@@ -55,7 +55,7 @@ class KeyAction
         {
             Program.EscapeMP.PlayMP();
             Result_Word.Escape = true;
-            BattleEvent.ReturnTitle = true;
+            BattleEvent.BattleOver = true;
         }
     }
 

@@ -37,30 +37,30 @@ class MapImage : IDraw {
             _Map_x = Map_x;
             _Map_y = Map_y;
         }
-        int _for = 0;
-        int _f = 0;
+        int First_Col = 0;
+        int Extra_Col = 0;
 
-        int i_for = 0;
-        int i_f = 0;
+        int First_Row = 0;
+        int Extra_Row = 0;
 
         // One extra tile row or column is drawn on each side that has map data beyond it, so no
         // gap shows while the view slides by up to a tile.
         if (_Map_x > 0) {
-            _for = -1;
+            First_Col = -1;
         }
         if (_Map_x < MapResource.Map_WIDTH[Map.MapIdx] - Map.WIDTH / Map.TileSize) {
-            _f = 1;
+            Extra_Col = 1;
         }
 
         if (_Map_y > 0) {
-            i_for = -1;
+            First_Row = -1;
         }
         if (_Map_y < MapResource.Map_HEIGHT[Map.MapIdx] - Map.HEIGHT / Map.TileSize) {
-            i_f = 1;
+            Extra_Row = 1;
         }
 
-        for (int i = i_for; i < HEIGHT / TileSize + i_f; i++) {
-            for (int _i = _for; _i < WIDTH / TileSize + _f; _i++) {
+        for (int i = First_Row; i < HEIGHT / TileSize + Extra_Row; i++) {
+            for (int _i = First_Col; _i < WIDTH / TileSize + Extra_Col; _i++) {
                 Map_Y = i + _Map_y;
                 Map_X = _i + _Map_x;
                 if (BM_Idx != 1) {

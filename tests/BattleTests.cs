@@ -146,7 +146,7 @@ public class BattleTests
         Assert.False(Result_Word.Win);
         global::Battle.mEnemy[1].Damage(100);
         Assert.True(Result_Word.Win);
-        Assert.True(BattleEvent.ReturnTitle);
+        Assert.True(BattleEvent.BattleOver);
     }
 
     [Fact]
