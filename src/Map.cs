@@ -413,7 +413,7 @@ class MapEvent {
         // Makes 1 to 3 enemies; they and the HP bars are inserted from index 2 of the battle draw
         // list, which keeps the first two entries below them.
         int EnemyCount = r.Next(0, 3) + 1;
-        EnemyGenerate mEnemyGenerate = new EnemyGenerate(EnemyCount);
+        new EnemyGenerate(EnemyCount);
 
         Battle.mHPBar[0] = new HPBar(180, 150, Battle.mPlayer.mMHP, Battle.mPlayer.mHP, Battle.mPlayer.mMMP, Battle.mPlayer.mMP);
 

@@ -134,8 +134,7 @@ class StatusBar : IDraw {
     public StatusBar(int hp, int mhp) {
         HPBar_X = 238;
 
-        Bitmap Frame_BM = new Bitmap("Flame.png");
-        this.Frame_BM = Frame_BM;
+        Frame_BM = new Bitmap("Flame.png");
 
         MHP = mhp;
         HP = hp;
@@ -174,7 +173,7 @@ class StatusBar : IDraw {
         point[4] = new Point(228, 34);
         // When under 1.5 px are left, the polygon shrinks down to a thin sliver instead of a
         // sloped end.
-        if (HPBar_X < (float)1.5) {
+        if (HPBar_X < 1.5F) {
             point[1] = new Point((int)(HPBar_X * 4) + 75 + /*Hp숫자사이즈*/30 , 23);
             point[2] = new Point(104, 24 + (int)(HPBar_X * 8));
             point[3] = point[5];
@@ -195,23 +194,22 @@ class StatusBar : IDraw {
         g.DrawImage(Frame_BM, x, y); // Frame
         g.FillPolygon(sbHP, point, System.Drawing.Drawing2D.FillMode.Alternate);
 
-        String vName = name;
         String _vhp = HP.ToString();
         String _vblank = "/";
         String _vmhp = MHP.ToString();
         String _vlv = "Lv:" + lv;
 
-        SizeF SvName = g.MeasureString(vName, this.f10);
+        SizeF SvName = g.MeasureString(name, this.f10);
         SizeF S_vhp = g.MeasureString(_vhp, this.f10);
         SizeF S_vblank = g.MeasureString(_vblank, this.f10);
         SizeF S_vmhp = g.MeasureString(_vmhp, this.f10);
         SizeF S_vlv = g.MeasureString(_vlv, this.f10);
 
-        g.DrawString(name, f10, sbWhite, (float)(x + 20 + (26) - (SvName.Width / 2)), (float)(y + (20) - (SvName.Height / 2)));
-        g.DrawString(_vhp, this.f10, sbWhite, (float)(x + 208 + 37 - (int)S_vhp.Width), (float)(y + 30 + (11 - (int)S_vhp.Height / 2)));
-        g.DrawString(_vblank, f10, sbWhite, (float)(x + 208 + (42) - (S_vblank.Width / 2)), (float)(y + 30 + (11 - (int)S_vblank.Height / 2)));
-        g.DrawString(_vmhp, f10, sbWhite, (float)(x + 291 - 5 - (int)S_vmhp.Width), (float)(y + 30 + (11 - (int)S_vmhp.Height / 2)));
-        g.DrawString(_vlv, f10, sbWhite, (float)(x + 293 + (20 - (int)S_vlv.Width / 2)), (float)(y + 30 + (11 - (int)S_vlv.Height / 2)));
+        g.DrawString(name, f10, sbWhite, x + 20 + (26) - (SvName.Width / 2), y + (20) - (SvName.Height / 2));
+        g.DrawString(_vhp, this.f10, sbWhite, x + 208 + 37 - (int)S_vhp.Width, y + 30 + (11 - (int)S_vhp.Height / 2));
+        g.DrawString(_vblank, f10, sbWhite, x + 208 + (42) - (S_vblank.Width / 2), y + 30 + (11 - (int)S_vblank.Height / 2));
+        g.DrawString(_vmhp, f10, sbWhite, x + 291 - 5 - (int)S_vmhp.Width, y + 30 + (11 - (int)S_vmhp.Height / 2));
+        g.DrawString(_vlv, f10, sbWhite, x + 293 + (20 - (int)S_vlv.Width / 2), y + 30 + (11 - (int)S_vlv.Height / 2));
     }
 
     public void draw(Graphics g) {

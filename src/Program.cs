@@ -186,7 +186,7 @@ class Program : Form {
 
         // Uniform scaling keeps the aspect ratio; a 1800x900 client gives a scale of 1.5 and a
         // 1350x900 image centred with 225 px bars on each side.
-        float scale = Math.Min((float)ClientSize.Width / (float)WIDTH, (float)ClientSize.Height / (float)HEIGHT);
+        float scale = Math.Min((float)ClientSize.Width / WIDTH, (float)ClientSize.Height / HEIGHT);
         e.Graphics.DrawImage(mScreen,
                              (ClientSize.Width / 2 - WIDTH * scale / 2),  // 左上X座標
                              (ClientSize.Height / 2 - HEIGHT * scale / 2),// 左上Y座標
