@@ -350,7 +350,7 @@ class MapEvent {
     public static void Scroll_Now(ref int _map_, ref int map_, ref int map_F) {
         // The pixel offset keeps growing away from zero until it reaches a full tile (30); then
         // the drawn offset takes the new tile offset and the scroll ends.
-        if (map_F != 0 && Math.Abs(map_F) < 30) {
+        if (map_F != 0 && Math.Abs(map_F) < Map.TileSize) {
             map_F += Math.Sign(map_F) * CharaSpeed;
         }
         else {

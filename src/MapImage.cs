@@ -111,7 +111,7 @@ class Battle_Flag_Flash_Anime : IDraw {
 
     public void draw(Graphics g) {
         if(MapEvent.MeetEnemy_FlashLit) {
-            g.FillRectangle(sbWhite, 0, 0, 900, 600);
+            g.FillRectangle(sbWhite, 0, 0, Program.WIDTH, Program.HEIGHT);
         }
     }
 }
